@@ -676,7 +676,6 @@ namespace GramLoc
             this.nudCharCountMax.Name = "nudCharCountMax";
             this.nudCharCountMax.Size = new System.Drawing.Size(64, 19);
             this.nudCharCountMax.TabIndex = 5;
-            this.nudCharCountMax.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudCharCountMax.Value = new decimal(new int[] {
             800,
             0,
@@ -694,7 +693,6 @@ namespace GramLoc
             this.nudTargetCount.Name = "nudTargetCount";
             this.nudTargetCount.Size = new System.Drawing.Size(106, 19);
             this.nudTargetCount.TabIndex = 1;
-            this.nudTargetCount.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // label3
             // 
@@ -736,7 +734,6 @@ namespace GramLoc
             this.nudCharCountMin.Name = "nudCharCountMin";
             this.nudCharCountMin.Size = new System.Drawing.Size(64, 19);
             this.nudCharCountMin.TabIndex = 3;
-            this.nudCharCountMin.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudCharCountMin.Value = new decimal(new int[] {
             400,
             0,
