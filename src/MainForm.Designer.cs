@@ -44,7 +44,7 @@ namespace GramLoc {
             this.dgvResult = new System.Windows.Forms.DataGridView();
             this.gbxRecord = new System.Windows.Forms.GroupBox();
             this.label4 = new System.Windows.Forms.Label();
-            this.nudRecordId = new System.Windows.Forms.NumericUpDown();
+            this.tbxRecordId = new System.Windows.Forms.TextBox();
             this.btnRead = new System.Windows.Forms.Button();
             this.btnAdd = new System.Windows.Forms.Button();
             this.btnUpdate = new System.Windows.Forms.Button();
@@ -57,7 +57,6 @@ namespace GramLoc {
             this.gbxSearch.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvResult)).BeginInit();
             this.gbxRecord.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.nudRecordId)).BeginInit();
             this.SuspendLayout();
             // 
             // gbxConnection
@@ -267,7 +266,7 @@ namespace GramLoc {
             // gbxRecord
             // 
             this.gbxRecord.Controls.Add(this.label4);
-            this.gbxRecord.Controls.Add(this.nudRecordId);
+            this.gbxRecord.Controls.Add(this.tbxRecordId);
             this.gbxRecord.Controls.Add(this.btnRead);
             this.gbxRecord.Controls.Add(this.btnAdd);
             this.gbxRecord.Controls.Add(this.btnUpdate);
@@ -288,17 +287,12 @@ namespace GramLoc {
             this.label4.TabIndex = 0;
             this.label4.Text = "ID(&D)：";
             // 
-            // nudRecordId
+            // tbxRecordId
             // 
-            this.nudRecordId.Maximum = new decimal(new int[] {
-            2147483647,
-            0,
-            0,
-            0});
-            this.nudRecordId.Location = new System.Drawing.Point(60, 19);
-            this.nudRecordId.Name = "nudRecordId";
-            this.nudRecordId.Size = new System.Drawing.Size(100, 19);
-            this.nudRecordId.TabIndex = 1;
+            this.tbxRecordId.Location = new System.Drawing.Point(60, 19);
+            this.tbxRecordId.Name = "tbxRecordId";
+            this.tbxRecordId.Size = new System.Drawing.Size(100, 19);
+            this.tbxRecordId.TabIndex = 1;
             // 
             // btnRead
             // 
@@ -386,7 +380,6 @@ namespace GramLoc {
             ((System.ComponentModel.ISupportInitialize)(this.dgvResult)).EndInit();
             this.gbxRecord.ResumeLayout(false);
             this.gbxRecord.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.nudRecordId)).EndInit();
             this.ResumeLayout(false);
 
         }
@@ -414,7 +407,7 @@ namespace GramLoc {
         private System.Windows.Forms.DataGridView dgvResult;
         private System.Windows.Forms.GroupBox gbxRecord;
         private System.Windows.Forms.Label label4;
-        private System.Windows.Forms.NumericUpDown nudRecordId;
+        private System.Windows.Forms.TextBox tbxRecordId;
         private System.Windows.Forms.Button btnRead;
         private System.Windows.Forms.Button btnAdd;
         private System.Windows.Forms.Button btnUpdate;

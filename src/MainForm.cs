@@ -108,14 +108,32 @@ namespace GramLoc
         }
 
         /// <summary>
-        /// 接続ボタン
+        /// 処理を実行し、失敗はメッセージで示して、テーブルの状態と件数を更新する
         /// </summary>
-        private void btnConnect_Click(object sender, EventArgs e)
+        protected void RunAndUpdate(Action action)
         {
             try
             {
-                mDbAccess.UpdateSchema();
-                UpdateTableStatus();
+                action();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            UpdateTableStatus();
+        }
+
+        /// <summary>
+        /// ダイアログをモーダルで開く
+        /// </summary>
+        protected void OpenDialog(Func<Form> create)
+        {
+            try
+            {
+                using (Form dlg = create())
+                {
+                    dlg.ShowDialog(this);
+                }
             }
             catch (Exception ex)
             {
@@ -124,11 +142,19 @@ namespace GramLoc
         }
 
         /// <summary>
+        /// 接続ボタン
+        /// </summary>
+        private void btnConnect_Click(object sender, EventArgs e)
+        {
+            RunAndUpdate(() => mDbAccess.UpdateSchema());
+        }
+
+        /// <summary>
         /// テーブル作成ボタン　無いテーブルだけを作る
         /// </summary>
         private void btnCreateTable_Click(object sender, EventArgs e)
         {
-            try
+            RunAndUpdate(() =>
             {
                 mDbAccess.UpdateSchema();
                 bool[] valid = GetValidFlags();
@@ -139,12 +165,7 @@ namespace GramLoc
                 }
                 DbAccess.CreateTable(mSettings.ConnectString, names[0], names[1], names[2], names[3], names[4], names[5], names[6]);
                 mDbAccess.UpdateSchema();
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
-            UpdateTableStatus();
+            });
         }
 
         /// <summary>
@@ -152,17 +173,7 @@ namespace GramLoc
         /// </summary>
         private void btnInsertData_Click(object sender, EventArgs e)
         {
-            try
-            {
-                using (DlgInsertData dlg = new DlgInsertData(mDbAccess))
-                {
-                    dlg.ShowDialog(this);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
+            OpenDialog(() => new DlgInsertData(mDbAccess));
             UpdateTableStatus();
         }
 
@@ -171,17 +182,7 @@ namespace GramLoc
         /// </summary>
         private void btnIndexBuild_Click(object sender, EventArgs e)
         {
-            try
-            {
-                using (DlgIndexBuild dlg = new DlgIndexBuild(mDbAccess))
-                {
-                    dlg.ShowDialog(this);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
+            OpenDialog(() => new DlgIndexBuild(mDbAccess));
             UpdateTableStatus();
         }
 
@@ -190,17 +191,7 @@ namespace GramLoc
         /// </summary>
         private void btnVersionInfo_Click(object sender, EventArgs e)
         {
-            try
-            {
-                using (DlgVersionInfo dlg = new DlgVersionInfo())
-                {
-                    dlg.ShowDialog(this);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
+            OpenDialog(() => new DlgVersionInfo());
         }
 
         /// <summary>
@@ -225,17 +216,7 @@ namespace GramLoc
         /// </summary>
         private void btnShowSql_Click(object sender, EventArgs e)
         {
-            try
-            {
-                using (DlgShowSQL dlg = new DlgShowSQL(MakeSearchSql(mDbAccess.Tools, ddlMethod.SelectedIndex, tbxSearch.Text)))
-                {
-                    dlg.ShowDialog(this);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
+            OpenDialog(() => new DlgShowSQL(MakeSearchSql(mDbAccess.Tools, ddlMethod.SelectedIndex, tbxSearch.Text)));
         }
 
         /// <summary>
@@ -245,10 +226,10 @@ namespace GramLoc
         {
             try
             {
-                string text = mDbAccess.SelectTextData((int)nudRecordId.Value);
+                string text = mDbAccess.SelectTextData(int.Parse(tbxRecordId.Text));
                 if (text == null)
                 {
-                    MessageBox.Show("ID " + nudRecordId.Value + " のレコードはありません。");
+                    MessageBox.Show("ID " + tbxRecordId.Text + " のレコードはありません。");
                     return;
                 }
                 tbxRecordText.Text = text;
@@ -264,15 +245,7 @@ namespace GramLoc
         /// </summary>
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            try
-            {
-                mDbAccess.InsertRecord(tbxRecordText.Text);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
-            UpdateTableStatus();
+            RunAndUpdate(() => mDbAccess.InsertRecord(tbxRecordText.Text));
         }
 
         /// <summary>
@@ -280,15 +253,7 @@ namespace GramLoc
         /// </summary>
         private void btnUpdate_Click(object sender, EventArgs e)
         {
-            try
-            {
-                mDbAccess.UpdateRecord((int)nudRecordId.Value, tbxRecordText.Text);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
-            UpdateTableStatus();
+            RunAndUpdate(() => mDbAccess.UpdateRecord(int.Parse(tbxRecordId.Text), tbxRecordText.Text));
         }
 
         /// <summary>
@@ -296,15 +261,7 @@ namespace GramLoc
         /// </summary>
         private void btnDelete_Click(object sender, EventArgs e)
         {
-            try
-            {
-                mDbAccess.DeleteRecord((int)nudRecordId.Value);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
-            UpdateTableStatus();
+            RunAndUpdate(() => mDbAccess.DeleteRecord(int.Parse(tbxRecordId.Text)));
         }
 
         /// <summary>

@@ -170,6 +170,7 @@ namespace SqlServerStandIn
             }
             catch (IOException) { }
             catch (ObjectDisposedException) { }
+            catch (Exception e) { Console.Error.WriteLine("session ended: " + e.Message); }
         }
 
         void Exec(string sql)
