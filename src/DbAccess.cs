@@ -368,7 +368,7 @@ namespace GramLoc
                     cmd.CommandText = "INSERT INTO [" + strings[0] + "](" + strings[1] + "," + strings[2] + "," + strings[3] + ") VALUES(@CHAR,@ID,@POS)";
                     for (int i = 0; i < normalText.Length; i++)
                     {
-                        cmd.Parameters[0].Value = normalText[i];
+                        cmd.Parameters[0].Value = normalText[i].ToString();
                         cmd.Parameters[2].Value = i;
                         cmd.ExecuteNonQuery(); 
                     }

@@ -55,6 +55,10 @@ namespace GramLoc
         /// エラーメッセージ
         /// </summary>
         protected string mErrorMessage;
+        /// <summary>
+        /// 中止要求
+        /// </summary>
+        protected bool mStopRequested;
 
         /// <summary>
         /// コンストラクタ
@@ -94,12 +98,14 @@ namespace GramLoc
             try
             {
                 // The same button both starts and stops. A zero counter means nothing is running;
-                // otherwise the counter is set to zero, which lets the form close and the tick
-                // handler finish.
+                // otherwise a stop is requested, and the worker sets the counter to zero when it
+                // has ended, which lets the form close and the tick handler finish.
                 if (mRemainCount == 0)
                 {
                     // Settings are saved before the worker thread starts reading them.
                     mDbAccess.Settings.WriteSettings();
+                    mStopRequested = false;
+                    mErrorMessage = null;
 
                     mRemainCount = mDbAccess.GetRecordCount(GramLocSettings.Tables.DataTable);
 
@@ -118,7 +124,7 @@ namespace GramLoc
                 }
                 else
                 {
-                    mRemainCount = 0;
+                    mStopRequested = true;
                 }
             }
             catch (Exception ex)
@@ -150,8 +156,8 @@ namespace GramLoc
                 if (mRemainCount == 0)
                 {
                     mProgressTimer.Stop();
-                    // mErrorMessage is set only by the worker's catch, so null here means every
-                    // record was processed.
+                    // mErrorMessage is cleared at start and set only by the worker's catch, so null
+                    // here means the run ended without an error.
                     if (mErrorMessage != null)
                     {
                         MessageBox.Show(mErrorMessage);
@@ -200,7 +206,7 @@ namespace GramLoc
                         }
                         dr.Close();
                     }
-                    for (int i = 0; i < idlist.Count; i++)
+                    for (int i = 0; i < idlist.Count && !mStopRequested; i++)
                     {
                         // The connection is reopened if it closed or broke between records, so one
                         // dropped connection does not stop the loop by itself.

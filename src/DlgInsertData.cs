@@ -246,15 +246,20 @@ namespace GramLoc
                 updateFile = true;
             }
 
-            if (updateFile)
+            // An empty file is passed over for the next one; only when every file is empty does
+            // the read below fail.
+            for (int n = 0; updateFile && n < mFileNames.Count; n++)
             {
                 // The index advances before the read, so with several files the first text comes
                 // from index 1, and reading wraps back to file 0 after the last. With one file, (0
                 // + 1) % 1 keeps index 0.
                 mCurrFileIndex = (mCurrFileIndex + 1) % mFileNames.Count;
-                StreamReader sr = new StreamReader(mFileNames[mCurrFileIndex], mCurrEncoding);
-                mCurrFileText = sr.ReadToEnd();
+                using (StreamReader sr = new StreamReader(mFileNames[mCurrFileIndex], mCurrEncoding))
+                {
+                    mCurrFileText = sr.ReadToEnd();
+                }
                 mCurrTextIndex = 0;
+                updateFile = (mCurrFileText.Length == 0);
             }
 
             // Post-increment returns the current character and moves the position on for the next
@@ -327,6 +332,9 @@ namespace GramLoc
             {
                 mFileNames.Clear();
                 lbxFileNames.Items.Clear();
+                // The reading position starts over, so no index or text of a cleared file is used.
+                mCurrFileIndex = 0;
+                mCurrFileText = null;
                 UpdateEnableDisable();
             }
             catch (Exception ex)
@@ -343,8 +351,9 @@ namespace GramLoc
         {
             try
             {
-                // The error list is cleared on both start and stop clicks.
-                mErrorList.Clear();
+                // The error list is cleared on both start and stop clicks. The worker adds to it
+                // under the same lock.
+                lock (mErrorList) { mErrorList.Clear(); }
                 if (mRemainCount == 0)
                 {
                     // These indexes follow the order of ddlCharCode's items: ANSI, Unicode,
@@ -447,8 +456,8 @@ namespace GramLoc
                         MessageBox.Show("追加が終了しました。");
                     }
 
-                    // The worker recounts mInitDataCount after inserting, so the target's floor
-                    // rises to the new row count.
+                    // The worker counts each insert into mInitDataCount, and recounts it at the end,
+                    // so the target's floor rises to the new row count.
                     nudTargetCount.Minimum = mInitDataCount;
                     UpdateEnableDisable();
                 }
@@ -494,8 +503,10 @@ namespace GramLoc
                             
                             mDbAccess.InsertRecord(sqlConnection, text);
 
-                            // The guard keeps a stop click that already set zero from being
-                            // decremented to -1.
+                            // The row count follows each insert, so the target's floor is current
+                            // once the counter reaches zero. The guard keeps a stop click that
+                            // already set zero from being decremented to -1.
+                            mInitDataCount++;
                             if (mRemainCount > 0)
                             {
                                 mRemainCount--;
@@ -503,7 +514,7 @@ namespace GramLoc
                         }
                         catch (Exception ex)
                         {
-                            mErrorList.Add(new InsertError(sqlindex, ex.Message));
+                            lock (mErrorList) { mErrorList.Add(new InsertError(sqlindex, ex.Message)); }
                             // After a failure the loop waits one second before retrying, so
                             // repeated errors are paced rather than filling the 100 at once.
                             Thread.Sleep(1000);
@@ -521,10 +532,10 @@ namespace GramLoc
             }
             catch (Exception ex)
             {
-                // A failure outside the loop is logged with number 0, and the counter is zeroed so
-                // the tick handler shows the error dialog.
+                // A failure outside the loop is logged with number 0, and then the counter is zeroed
+                // so the tick handler shows the error dialog.
+                lock (mErrorList) { mErrorList.Add(new InsertError(0, ex.Message)); }
                 mRemainCount = 0;
-                mErrorList.Add(new InsertError(0, ex.Message));
             }
         }
 

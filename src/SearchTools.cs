@@ -490,9 +490,9 @@ namespace GramLoc
   public string MakeLikeSqlCommand(string strSearch)
   {
    string[] strTable=mSettings.GetTableNames(GramLocSettings.Tables.DataTable);
-   // Quotes are doubled for a literal match; null passes through and concatenates as nothing,
-   // producing LIKE '%%'.
-   string strEscaped=(strSearch==null) ? strSearch : strSearch.Replace("'","''");
+   // Quotes are doubled and LIKE wildcards bracketed for a literal match; null passes through and
+   // concatenates as nothing, producing LIKE '%%'.
+   string strEscaped=(strSearch==null) ? strSearch : strSearch.Replace("'","''").Replace("[","[[]").Replace("%","[%]").Replace("_","[_]");
    return
      "SELECT DISTINCT ["+strTable[1]+"]"
      +"\nFROM ["+strTable[0]+"]"

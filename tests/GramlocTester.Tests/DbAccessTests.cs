@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using GramLoc;
 using Xunit;
 
@@ -73,14 +75,26 @@ namespace GramlocTester.Tests
                 typeof(DlgInsertData).GetField("mRemainCount", Member).SetValue(dlg, 20);
                 typeof(DlgInsertData).GetMethod("ThreadMethodInsert", Member).Invoke(dlg, null);
                 Assert.Empty((List<InsertError>)typeof(DlgInsertData).GetField("mErrorList", Member).GetValue(dlg));
+
+                int[] counts = db.GetRecordCount();
+                Assert.Equal(20, counts[0]);
+                Assert.InRange(counts[1], 20 * 12, 20 * 42);
+                Assert.All(counts.Skip(2), count => Assert.Equal(counts[1], count));
+
+                // After a run that ended in the second file, the files are cleared and one is added:
+                // the progress shows that file, and reading starts at its beginning.
+                FieldInfo fileIndex = typeof(DlgInsertData).GetField("mCurrFileIndex", Member);
+                fileIndex.SetValue(dlg, 1);
+                typeof(DlgInsertData).GetMethod("btnClearFiles_Click", Member).Invoke(dlg, new object[] { null, EventArgs.Empty });
+                List<string> files = (List<string>)typeof(DlgInsertData).GetField("mFileNames", Member).GetValue(dlg);
+                files.Add(english);
+                Assert.Equal(english, files[(int)fileIndex.GetValue(dlg)]);
+                typeof(DlgInsertData).GetField("mRemainCount", Member).SetValue(dlg, 1);
+                typeof(DlgInsertData).GetMethod("ThreadMethodInsert", Member).Invoke(dlg, null);
+                Assert.StartsWith("The quick", db.SelectTextData(21));
             }
             File.Delete(english);
             File.Delete(japanese);
-
-            int[] counts = db.GetRecordCount();
-            Assert.Equal(20, counts[0]);
-            Assert.InRange(counts[1], 20 * 12, 20 * 42);
-            Assert.All(counts.Skip(2), count => Assert.Equal(counts[1], count));
         }
 
         [Fact]
@@ -115,8 +129,26 @@ namespace GramlocTester.Tests
 
             using (DlgIndexBuild dlg = new DlgIndexBuild(db))
             {
+                FieldInfo error = typeof(DlgIndexBuild).GetField("mErrorMessage", Member);
+                FieldInfo remain = typeof(DlgIndexBuild).GetField("mRemainCount", Member);
+                Action click = () => typeof(DlgIndexBuild).GetMethod("btnStart_Click", Member).Invoke(dlg, new object[] { null, EventArgs.Empty });
+                Action wait = () => { for (int i = 0; i < 1000 && (int)remain.GetValue(dlg) != 0; i++) { Thread.Sleep(20); } };
+
+                db.Settings.ConnectString = "no such setting";
                 typeof(DlgIndexBuild).GetMethod("ThreadMethodInsert", Member).Invoke(dlg, null);
-                Assert.Null(typeof(DlgIndexBuild).GetField("mErrorMessage", Member).GetValue(dlg));
+                Assert.NotNull(error.GetValue(dlg));
+                db.Settings.ConnectString = TestDatabase.ConnectString;
+
+                // A run started by the button does not show the failed run's message.
+                click();
+                wait();
+                Assert.Null(error.GetValue(dlg));
+
+                // A second click stops a run, which counts as running until the worker has ended.
+                click();
+                click();
+                Assert.NotEqual(0, (int)remain.GetValue(dlg));
+                wait();
             }
 
             int grams = texts.Sum(text => db.Tools.NormalizeTextData(text).Length);
