@@ -51,7 +51,7 @@ namespace GramLoc
         {
             if (string.IsNullOrEmpty(mSettings.ConnectString)) { return null; }
             bool[] TableValidity = new bool[7] { mValidTextData, mValidIndexChar1, mValidIndexChar2, mValidIndexChar4, mValidIndexInt1, mValidIndexInt2, mValidIndexInt4 };
-            GramLocSettings.Tables[] Tablesz = new GramLocSettings.Tables[7] { GramLocSettings.Tables.DataTable, GramLocSettings.Tables.IndexChar1, GramLocSettings.Tables.IndexChar2, GramLocSettings.Tables.IndexChar4, GramLocSettings.Tables.IndexInt1, GramLocSettings.Tables.IndexInt2, GramLocSettings.Tables.IndexInt4 };
+            GramLocSettings.Tables[] tables = new GramLocSettings.Tables[7] { GramLocSettings.Tables.DataTable, GramLocSettings.Tables.IndexChar1, GramLocSettings.Tables.IndexChar2, GramLocSettings.Tables.IndexChar4, GramLocSettings.Tables.IndexInt1, GramLocSettings.Tables.IndexInt2, GramLocSettings.Tables.IndexInt4 };
             var rc = new int[TableValidity.Length];
             using (SqlConnection cnn = new SqlConnection(mSettings.ConnectString))
             {
@@ -60,7 +60,7 @@ namespace GramLoc
                 {
                     if (TableValidity[i])
                     {
-                        var strings = mSettings.GetTableNames(Tablesz[i]);
+                        var strings = mSettings.GetTableNames(tables[i]);
                         // sp_spaceused reports its row count from table metadata rather than by
                         // scanning the table, and it returns "rows" as a string, hence the
                         // conversion.
@@ -72,8 +72,8 @@ namespace GramLoc
                             var rdr = cmd.ExecuteReader();
                             if (rdr.Read())
                             {
-                                string cc = rdr.GetString(rdr.GetOrdinal("rows"));
-                                rc[i] = Convert.ToInt32(cc);
+                                string rows = rdr.GetString(rdr.GetOrdinal("rows"));
+                                rc[i] = Convert.ToInt32(rows);
                             }
                             else
                             {
@@ -101,16 +101,15 @@ namespace GramLoc
             for (int i = 0; i < rct.Length; i++) { rct[i] = ""; }
             try
             {
-                var text = this.GetRecordCount();
-                if (text == null) { return rct; }
-                int i;
-                for (i = 0; i < text.Length && i < rct.Length; i++)
+                var counts = this.GetRecordCount();
+                if (counts == null) { return rct; }
+                for (int i = 0; i < counts.Length && i < rct.Length; i++)
                 {
                     // The "##,#" format renders 0 as an empty string, so zero is handled
                     // separately. For example, 1234567 becomes "1,234,567".
-                    if (text[i] == 0) { rct[i] = "0"; }
-                    else if (text[i] < 0) { rct[i] = ""; }
-                    else { rct[i] = text[i].ToString("##,#"); }
+                    if (counts[i] == 0) { rct[i] = "0"; }
+                    else if (counts[i] < 0) { rct[i] = ""; }
+                    else { rct[i] = counts[i].ToString("##,#"); }
                 }
                 
             }
@@ -160,10 +159,10 @@ namespace GramLoc
             if (string.IsNullOrEmpty(mSettings.ConnectString)) { return "?"; }
             try
             {
-                var text = this.GetRecordCount(table);
-                if (text == 0) { return "0"; }
-                if (text < 0) { return ""; }
-                return text.ToString("##,#");
+                var count = this.GetRecordCount(table);
+                if (count == 0) { return "0"; }
+                if (count < 0) { return ""; }
+                return count.ToString("##,#");
             }
             catch (Exception e)
             {
