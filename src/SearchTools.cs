@@ -100,21 +100,20 @@ namespace GramLoc
 
   public string MakeInt1SqlCommand(string strSearch)
   {
-   // Expects at least three names: the table first, then the column returned by the index
-   // subquery, then a third column. A shorter array throws.
+   // The data table's names give the table first, then the ID column that the index subquery
+   // returns.
    string[] strTable=mSettings.GetTableNames(GramLocSettings.Tables.DataTable);
    string[] strIdxInt1=mSettings.GetTableNames(GramLocSettings.Tables.IndexInt1);
    if(strTable==null || strIdxInt1==null)
     return null;
 
    string strTableLabel            =String.Format("[{0}]",strTable[0]);
-   string strTableLabel_FtsText    =String.Format("[{0}]",strTable[1]);
-   string strTableLabel_Int4       =String.Format("[{0}]",strTable[2]);
+   string strTableLabel_Id         =String.Format("[{0}]",strTable[1]);
 
-   // Index layout by position: table, code column, record key ('Flags'), character position.
-   string strIdxInt1Label_Int1     =String.Format("[{0}]",strIdxInt1[0]);
-   string strIdxInt1Label_Char1    =String.Format("[{0}]",strIdxInt1[1]);
-   string strIdxInt1Label_Flags    =String.Format("[{0}]",strIdxInt1[2]);
+   // Index layout by position: table, code column, record ID, character position.
+   string strIdxInt1Label          =String.Format("[{0}]",strIdxInt1[0]);
+   string strIdxInt1Label_Code     =String.Format("[{0}]",strIdxInt1[1]);
+   string strIdxInt1Label_Id       =String.Format("[{0}]",strIdxInt1[2]);
    string strIdxInt1Label_Position =String.Format("[{0}]",strIdxInt1[3]);
 
    string str;
@@ -125,19 +124,19 @@ namespace GramLoc
    strSearch=NormalizeString(strSearch);
    str=
     "SELECT * FROM "+strTableLabel
-    +"\nWHERE "+strTableLabel_FtsText+" IN("
-    +"\n  SELECT DISTINCT "+strIdxInt1Label_Flags
-    +"\n  FROM "+strIdxInt1Label_Int1+" AS "+GetTableAlias(0)
-    +"\n  WHERE "+GetTableAlias(0)+"."+strIdxInt1Label_Char1+"='"+Get1gramCode(strSearch,0)+"'";
+    +"\nWHERE "+strTableLabel_Id+" IN("
+    +"\n  SELECT DISTINCT "+strIdxInt1Label_Id
+    +"\n  FROM "+strIdxInt1Label+" AS "+GetTableAlias(0)
+    +"\n  WHERE "+GetTableAlias(0)+"."+strIdxInt1Label_Code+"='"+Get1gramCode(strSearch,0)+"'";
    // Strings are not checked for emptiness; an empty string makes Get1gramCode index 0 and throw.
    for(n=1;n<strSearch.Length;n++)
    {
     str
-    +="\n  AND "+strIdxInt1Label_Flags+" IN("
-     +"\n    SELECT "+strIdxInt1Label_Flags
-     +" FROM "+strIdxInt1Label_Int1+" AS "+GetTableAlias(n)
-     +"\n    WHERE "+GetTableAlias(n)+"."+strIdxInt1Label_Char1+"='"+Get1gramCode(strSearch,n)+"'"
-     +"\n    AND "+GetTableAlias(0)+"."+strIdxInt1Label_Flags+"="+GetTableAlias(n)+"."+strIdxInt1Label_Flags
+    +="\n  AND "+strIdxInt1Label_Id+" IN("
+     +"\n    SELECT "+strIdxInt1Label_Id
+     +" FROM "+strIdxInt1Label+" AS "+GetTableAlias(n)
+     +"\n    WHERE "+GetTableAlias(n)+"."+strIdxInt1Label_Code+"='"+Get1gramCode(strSearch,n)+"'"
+     +"\n    AND "+GetTableAlias(0)+"."+strIdxInt1Label_Id+"="+GetTableAlias(n)+"."+strIdxInt1Label_Id
      +"\n    AND ("+GetTableAlias(0)+"."+strIdxInt1Label_Position+"+"+n+")="+GetTableAlias(n)+"."+strIdxInt1Label_Position+")";
    }
    str+=");";
@@ -152,12 +151,11 @@ namespace GramLoc
     return null;
 
    string strTableLabel            =String.Format("[{0}]",strTable[0]);
-   string strTableLabel_FtsText    =String.Format("[{0}]",strTable[1]);
-   string strTableLabel_Char4      =String.Format("[{0}]",strTable[2]);
+   string strTableLabel_Id         =String.Format("[{0}]",strTable[1]);
 
-   string strIdxChar1Label_Int1    =String.Format("[{0}]",strIdxChar1[0]);
-   string strIdxChar1Label_Char1   =String.Format("[{0}]",strIdxChar1[1]);
-   string strIdxChar1Label_Flags   =String.Format("[{0}]",strIdxChar1[2]);
+   string strIdxChar1Label         =String.Format("[{0}]",strIdxChar1[0]);
+   string strIdxChar1Label_Code    =String.Format("[{0}]",strIdxChar1[1]);
+   string strIdxChar1Label_Id      =String.Format("[{0}]",strIdxChar1[2]);
    string strIdxChar1Label_Position=String.Format("[{0}]",strIdxChar1[3]);
 
    string str,strChar1;
@@ -168,18 +166,18 @@ namespace GramLoc
    strChar1=strSearch.Substring(0,1).Replace("'","\n").Replace(@"\",@"\\");
    str=
     "SELECT * FROM "+strTableLabel
-    +"\nWHERE "+strTableLabel_FtsText+" IN("
-    +"\n  SELECT DISTINCT "+strIdxChar1Label_Flags
-    +"\n  FROM "+strIdxChar1Label_Int1+" AS "+GetTableAlias(0)
-    +"\n  WHERE "+GetTableAlias(0)+"."+strIdxChar1Label_Char1+"='"+strChar1+"'";
+    +"\nWHERE "+strTableLabel_Id+" IN("
+    +"\n  SELECT DISTINCT "+strIdxChar1Label_Id
+    +"\n  FROM "+strIdxChar1Label+" AS "+GetTableAlias(0)
+    +"\n  WHERE "+GetTableAlias(0)+"."+strIdxChar1Label_Code+"='"+strChar1+"'";
    for(n=1;n<strSearch.Length;n++)
    {
     strChar1=strSearch.Substring(n,1).Replace("'","\n").Replace(@"\",@"\\");
     str
-    +="\n  AND "+strIdxChar1Label_Flags+" IN("
-     +"\n    SELECT "+strIdxChar1Label_Flags+" FROM "+strIdxChar1Label_Int1+" AS "+GetTableAlias(n)
-     +"\n    WHERE "+GetTableAlias(n)+"."+strIdxChar1Label_Char1+"='"+strChar1+"'"
-     +"\n    AND "+GetTableAlias(0)+"."+strIdxChar1Label_Flags+"="+GetTableAlias(n)+"."+strIdxChar1Label_Flags
+    +="\n  AND "+strIdxChar1Label_Id+" IN("
+     +"\n    SELECT "+strIdxChar1Label_Id+" FROM "+strIdxChar1Label+" AS "+GetTableAlias(n)
+     +"\n    WHERE "+GetTableAlias(n)+"."+strIdxChar1Label_Code+"='"+strChar1+"'"
+     +"\n    AND "+GetTableAlias(0)+"."+strIdxChar1Label_Id+"="+GetTableAlias(n)+"."+strIdxChar1Label_Id
      +"\n    AND ("+GetTableAlias(0)+"."+strIdxChar1Label_Position+"+"+n+")="+GetTableAlias(n)+"."+strIdxChar1Label_Position+")";
    }
    str+=");";
@@ -194,12 +192,11 @@ namespace GramLoc
     return null;
 
    string strTableLabel            =String.Format("[{0}]",strTable[0]);
-   string strTableLabel_FtsText    =String.Format("[{0}]",strTable[1]);
-   string strTableLabel_Int4       =String.Format("[{0}]",strTable[2]);
+   string strTableLabel_Id         =String.Format("[{0}]",strTable[1]);
 
-   string strIdxInt2Label_Int2     =String.Format("[{0}]",strIdxInt2[0]);
-   string strIdxInt2Label_Char2    =String.Format("[{0}]",strIdxInt2[1]);
-   string strIdxInt2Label_Flags    =String.Format("[{0}]",strIdxInt2[2]);
+   string strIdxInt2Label          =String.Format("[{0}]",strIdxInt2[0]);
+   string strIdxInt2Label_Code     =String.Format("[{0}]",strIdxInt2[1]);
+   string strIdxInt2Label_Id       =String.Format("[{0}]",strIdxInt2[2]);
    string strIdxInt2Label_Position =String.Format("[{0}]",strIdxInt2[3]);
 
    string str;
@@ -210,9 +207,9 @@ namespace GramLoc
    strSearch=NormalizeString(strSearch);
    str=
      "SELECT * FROM "+strTableLabel
-     +"\nWHERE "+strTableLabel_FtsText+" IN("
-     +"\n  SELECT DISTINCT "+strIdxInt2Label_Flags
-     +"\n  FROM "+strIdxInt2Label_Int2+" AS "+GetTableAlias(0);
+     +"\nWHERE "+strTableLabel_Id+" IN("
+     +"\n  SELECT DISTINCT "+strIdxInt2Label_Id
+     +"\n  FROM "+strIdxInt2Label+" AS "+GetTableAlias(0);
 
    if(strSearch.Length==1)
    {
@@ -223,20 +220,20 @@ namespace GramLoc
     // is 0x8000 or more and the int is negative.
     maxChar2=Math.Max(code2,code2 | 0xffff);
     minChar2=Math.Min(code2,code2 | 0xffff);
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt2Label_Char2+" BETWEEN '"+minChar2+"' AND '"+maxChar2+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt2Label_Code+" BETWEEN '"+minChar2+"' AND '"+maxChar2+"'";
    }
    else
    {
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt2Label_Char2+"='"+Get2gramCode(strSearch,0)+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt2Label_Code+"='"+Get2gramCode(strSearch,0)+"'";
     // Each step takes the next non-overlapping 2-gram at positions 0,2,4,... while a full pair
     // remains, so for length 5 the loop covers positions 0 and 2 only.
     for(n=2;n+1<strSearch.Length;n+=2)
     {
      str
-     +="\n  AND "+strIdxInt2Label_Flags+" IN("
-      +"\n    SELECT "+strIdxInt2Label_Flags+" FROM "+strIdxInt2Label_Int2+" AS "+GetTableAlias(n)
-      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxInt2Label_Char2+"='"+Get2gramCode(strSearch,n)+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt2Label_Flags+"="+GetTableAlias(n)+"."+strIdxInt2Label_Flags
+     +="\n  AND "+strIdxInt2Label_Id+" IN("
+      +"\n    SELECT "+strIdxInt2Label_Id+" FROM "+strIdxInt2Label+" AS "+GetTableAlias(n)
+      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxInt2Label_Code+"='"+Get2gramCode(strSearch,n)+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt2Label_Id+"="+GetTableAlias(n)+"."+strIdxInt2Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxInt2Label_Position+"+"+n+")="+GetTableAlias(n)+"."+strIdxInt2Label_Position+")";
     }
     if(strSearch.Length%2==1)
@@ -246,10 +243,10 @@ namespace GramLoc
      // characters 3 and 4.
      int n2=strSearch.Length-2;
      str
-     +="\n  AND "+strIdxInt2Label_Flags+" IN("
-      +"\n    SELECT "+strIdxInt2Label_Flags+" FROM "+strIdxInt2Label_Int2+" AS "+GetTableAlias(n2)
-      +"\n    WHERE "+GetTableAlias(n2)+"."+strIdxInt2Label_Char2+"='"+Get2gramCode(strSearch,n2)+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt2Label_Flags+"="+GetTableAlias(n2)+"."+strIdxInt2Label_Flags
+     +="\n  AND "+strIdxInt2Label_Id+" IN("
+      +"\n    SELECT "+strIdxInt2Label_Id+" FROM "+strIdxInt2Label+" AS "+GetTableAlias(n2)
+      +"\n    WHERE "+GetTableAlias(n2)+"."+strIdxInt2Label_Code+"='"+Get2gramCode(strSearch,n2)+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt2Label_Id+"="+GetTableAlias(n2)+"."+strIdxInt2Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxInt2Label_Position+"+"+n2+")="+GetTableAlias(n2)+"."+strIdxInt2Label_Position+")";
     }
    }   
@@ -265,12 +262,11 @@ namespace GramLoc
     return null;
 
    string strTableLabel            =String.Format("[{0}]",strTable[0]);
-   string strTableLabel_FtsText    =String.Format("[{0}]",strTable[1]);
-   string strTableLabel_Char4      =String.Format("[{0}]",strTable[2]);
+   string strTableLabel_Id         =String.Format("[{0}]",strTable[1]);
 
-   string strIdxChar2Label_Int2    =String.Format("[{0}]",strIdxChar2[0]);
-   string strIdxChar2Label_Char2   =String.Format("[{0}]",strIdxChar2[1]);
-   string strIdxChar2Label_Flags   =String.Format("[{0}]",strIdxChar2[2]);
+   string strIdxChar2Label         =String.Format("[{0}]",strIdxChar2[0]);
+   string strIdxChar2Label_Code    =String.Format("[{0}]",strIdxChar2[1]);
+   string strIdxChar2Label_Id      =String.Format("[{0}]",strIdxChar2[2]);
    string strIdxChar2Label_Position=String.Format("[{0}]",strIdxChar2[3]);
 
    string str,strChar2;
@@ -278,29 +274,29 @@ namespace GramLoc
 
    str=
     "SELECT * FROM "+strTableLabel
-    +"\nWHERE "+strTableLabel_FtsText+" IN("
-    +"\n  SELECT DISTINCT "+strIdxChar2Label_Flags
-    +"\n  FROM "+strIdxChar2Label_Int2+" AS "+GetTableAlias(0);
+    +"\nWHERE "+strTableLabel_Id+" IN("
+    +"\n  SELECT DISTINCT "+strIdxChar2Label_Id
+    +"\n  FROM "+strIdxChar2Label+" AS "+GetTableAlias(0);
 
    if(strSearch.Length==1)
    {
     // expand L"\0"-L"\xffff"
     strChar2=strSearch.Substring(0,1).Replace("'","\n").Replace(@"\",@"\\").Replace("[","[[]").Replace("%","[%]").Replace("_","[_]");
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar2Label_Char2+" LIKE '"+strChar2+"%'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar2Label_Code+" LIKE '"+strChar2+"%'";
    }
    else
    {
     // char2 array(search as maximum range)
     strChar2=strSearch.Substring(0,2).Replace("'","\n").Replace(@"\",@"\\");
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar2Label_Char2+"='"+strChar2+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar2Label_Code+"='"+strChar2+"'";
     for(n=2;n+1<strSearch.Length;n+=2)
     {
      strChar2=strSearch.Substring(n,2).Replace("'","\n").Replace(@"\",@"\\");
      str
-     +="\n  AND "+strIdxChar2Label_Flags+" IN("
-      +"\n    SELECT "+strIdxChar2Label_Flags+" FROM "+strIdxChar2Label_Int2+" AS "+GetTableAlias(n)
-      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxChar2Label_Char2+"='"+strChar2+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar2Label_Flags+"="+GetTableAlias(n)+"."+strIdxChar2Label_Flags
+     +="\n  AND "+strIdxChar2Label_Id+" IN("
+      +"\n    SELECT "+strIdxChar2Label_Id+" FROM "+strIdxChar2Label+" AS "+GetTableAlias(n)
+      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxChar2Label_Code+"='"+strChar2+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar2Label_Id+"="+GetTableAlias(n)+"."+strIdxChar2Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxChar2Label_Position+"+"+n+")="+GetTableAlias(n)+"."+strIdxChar2Label_Position+")";
     }
     if(strSearch.Length%2==1)
@@ -308,10 +304,10 @@ namespace GramLoc
      n2=strSearch.Length-2;
      strChar2=strSearch.Substring(n2,2).Replace("'","\n").Replace(@"\",@"\\");
      str
-     +="\n  AND "+strIdxChar2Label_Flags+" IN("
-      +"\n    SELECT "+strIdxChar2Label_Flags+" FROM "+strIdxChar2Label_Int2+" AS "+GetTableAlias(n2)
-      +"\n    WHERE "+GetTableAlias(n2)+"."+strIdxChar2Label_Char2+"='"+strChar2+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar2Label_Flags+"="+GetTableAlias(n2)+"."+strIdxChar2Label_Flags
+     +="\n  AND "+strIdxChar2Label_Id+" IN("
+      +"\n    SELECT "+strIdxChar2Label_Id+" FROM "+strIdxChar2Label+" AS "+GetTableAlias(n2)
+      +"\n    WHERE "+GetTableAlias(n2)+"."+strIdxChar2Label_Code+"='"+strChar2+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar2Label_Id+"="+GetTableAlias(n2)+"."+strIdxChar2Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxChar2Label_Position+"+"+n2+")="+GetTableAlias(n2)+"."+strIdxChar2Label_Position+")";
     }
    }
@@ -328,12 +324,11 @@ namespace GramLoc
     return null;
 
    string strTableLabel            =String.Format("[{0}]",strTable[0]);
-   string strTableLabel_FtsText    =String.Format("[{0}]",strTable[1]);
-   string strTableLabel_Char4      =String.Format("[{0}]",strTable[2]);
+   string strTableLabel_Id         =String.Format("[{0}]",strTable[1]);
 
-   string strIdxInt4Label_Int       =String.Format("[{0}]",strIdxInt4[0]);
-   string strIdxInt4Label_Char      =String.Format("[{0}]",strIdxInt4[1]);
-   string strIdxInt4Label_Flags     =String.Format("[{0}]",strIdxInt4[2]);
+   string strIdxInt4Label           =String.Format("[{0}]",strIdxInt4[0]);
+   string strIdxInt4Label_Code      =String.Format("[{0}]",strIdxInt4[1]);
+   string strIdxInt4Label_Id        =String.Format("[{0}]",strIdxInt4[2]);
    string strIdxInt4Label_Position  =String.Format("[{0}]",strIdxInt4[3]);
 
    string str;
@@ -344,9 +339,9 @@ namespace GramLoc
    strSearch=NormalizeString(strSearch);
    str=
      "SELECT * FROM "+strTableLabel
-     +"\nWHERE "+strTableLabel_FtsText+" IN("
-     +"\n  SELECT DISTINCT "+strIdxInt4Label_Flags
-     +"\n  FROM "+strIdxInt4Label_Int+" AS "+GetTableAlias(0);
+     +"\nWHERE "+strTableLabel_Id+" IN("
+     +"\n  SELECT DISTINCT "+strIdxInt4Label_Id
+     +"\n  FROM "+strIdxInt4Label+" AS "+GetTableAlias(0);
 
    if(strSearch.Length==1)
    {
@@ -357,7 +352,7 @@ namespace GramLoc
     // 63 is set and the long is negative.
     maxChar4=Math.Max(code4,code4 | 0xffffffffffff);
     minChar4=Math.Min(code4,code4 | 0xffffffffffff);
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Char+" BETWEEN '"+minChar4+"' AND '"+maxChar4+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Code+" BETWEEN '"+minChar4+"' AND '"+maxChar4+"'";
    }
    else if(strSearch.Length==2)
    {
@@ -366,7 +361,7 @@ namespace GramLoc
     // Two known characters fill the top 32 bits, so only the low 32 bits are opened.
     maxChar4=Math.Max(code4,code4 | 0xffffffff);
     minChar4=Math.Min(code4,code4 | 0xffffffff);
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Char+" BETWEEN '"+minChar4+"' AND '"+maxChar4+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Code+" BETWEEN '"+minChar4+"' AND '"+maxChar4+"'";
    }
    else if(strSearch.Length==3)
    {
@@ -375,20 +370,20 @@ namespace GramLoc
     // Three known characters leave just the last 16 bits open.
     maxChar4=Math.Max(code4,code4 | 0xffff);
     minChar4=Math.Min(code4,code4 | 0xffff);
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Char+" BETWEEN '"+minChar4+"' AND '"+maxChar4+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Code+" BETWEEN '"+minChar4+"' AND '"+maxChar4+"'";
    }
    else
    {
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Char+"='"+Get4gramCode(strSearch,0)+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxInt4Label_Code+"='"+Get4gramCode(strSearch,0)+"'";
     // Non-overlapping 4-grams at positions 0,4,8,... are taken while four characters remain, so
     // length 10 covers positions 0 and 4 here.
     for(n=4;n+3<strSearch.Length;n+=4)
     {
      str
-     +="\n  AND "+strIdxInt4Label_Flags+" IN("
-      +"\n    SELECT "+strIdxInt4Label_Flags+" FROM "+strIdxInt4Label_Int+" AS "+GetTableAlias(n)
-      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxInt4Label_Char+"='"+Get4gramCode(strSearch,n)+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt4Label_Flags+"="+GetTableAlias(n)+"."+strIdxInt4Label_Flags
+     +="\n  AND "+strIdxInt4Label_Id+" IN("
+      +"\n    SELECT "+strIdxInt4Label_Id+" FROM "+strIdxInt4Label+" AS "+GetTableAlias(n)
+      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxInt4Label_Code+"='"+Get4gramCode(strSearch,n)+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt4Label_Id+"="+GetTableAlias(n)+"."+strIdxInt4Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxInt4Label_Position+"+"+n+")="+GetTableAlias(n)+"."+strIdxInt4Label_Position
       +")";
     }
@@ -398,10 +393,10 @@ namespace GramLoc
      // Length-4. For length 10 this is position 6, overlapping 6..7 with the previous gram.
      int n2=strSearch.Length-4;
      str
-     +="\n  AND "+strIdxInt4Label_Flags+" IN("
-      +"\n    SELECT "+strIdxInt4Label_Flags+" FROM "+strIdxInt4Label_Int+" AS "+GetTableAlias(n2)
-      +"\n    WHERE "+GetTableAlias(n2)+"."+strIdxInt4Label_Char+"='"+Get4gramCode(strSearch,n2)+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt4Label_Flags+"="+GetTableAlias(n2)+"."+strIdxInt4Label_Flags
+     +="\n  AND "+strIdxInt4Label_Id+" IN("
+      +"\n    SELECT "+strIdxInt4Label_Id+" FROM "+strIdxInt4Label+" AS "+GetTableAlias(n2)
+      +"\n    WHERE "+GetTableAlias(n2)+"."+strIdxInt4Label_Code+"='"+Get4gramCode(strSearch,n2)+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxInt4Label_Id+"="+GetTableAlias(n2)+"."+strIdxInt4Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxInt4Label_Position+"+"+n2+")="+GetTableAlias(n2)+"."+strIdxInt4Label_Position
       +")";
     }
@@ -420,12 +415,11 @@ namespace GramLoc
     return null;
 
    string strTableLabel             =String.Format("[{0}]",strTable[0]);
-   string strTableLabel_FtsText     =String.Format("[{0}]",strTable[1]);
-   string strTableLabel_Char4       =String.Format("[{0}]",strTable[2]);
+   string strTableLabel_Id          =String.Format("[{0}]",strTable[1]);
 
-   string strIdxChar4Label_Int      =String.Format("[{0}]",strIdxChar4[0]);
-   string strIdxChar4Label_Char     =String.Format("[{0}]",strIdxChar4[1]);
-   string strIdxChar4Label_Flags    =String.Format("[{0}]",strIdxChar4[2]);
+   string strIdxChar4Label          =String.Format("[{0}]",strIdxChar4[0]);
+   string strIdxChar4Label_Code     =String.Format("[{0}]",strIdxChar4[1]);
+   string strIdxChar4Label_Id       =String.Format("[{0}]",strIdxChar4[2]);
    string strIdxChar4Label_Position =String.Format("[{0}]",strIdxChar4[3]);
 
    string str,strChar4;
@@ -435,37 +429,37 @@ namespace GramLoc
 
    str=
      "SELECT * FROM "+strTableLabel
-     +"\nWHERE "+strTableLabel_FtsText+" IN("
-     +"\n  SELECT DISTINCT "+strIdxChar4Label_Flags
-     +"\n  FROM "+strIdxChar4Label_Int+" AS "+GetTableAlias(0);
+     +"\nWHERE "+strTableLabel_Id+" IN("
+     +"\n  SELECT DISTINCT "+strIdxChar4Label_Id
+     +"\n  FROM "+strIdxChar4Label+" AS "+GetTableAlias(0);
 
    if(strSearch.Length==1)
    {
     strChar4=strSearch.Substring(0,1).Replace("'","\n").Replace(@"\",@"\\").Replace("[","[[]").Replace("%","[%]").Replace("_","[_]");
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Char+" LIKE '"+strChar4+"%'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Code+" LIKE '"+strChar4+"%'";
    }
    else if(strSearch.Length==2)
    {
     strChar4=strSearch.Substring(0,2).Replace("'","\n").Replace(@"\",@"\\").Replace("[","[[]").Replace("%","[%]").Replace("_","[_]");
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Char+" LIKE '"+strChar4+"%'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Code+" LIKE '"+strChar4+"%'";
    }
    else if(strSearch.Length==3)
    {
     strChar4=strSearch.Substring(0,3).Replace("'","\n").Replace(@"\",@"\\").Replace("[","[[]").Replace("%","[%]").Replace("_","[_]");
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Char+" LIKE '"+strChar4+"%'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Code+" LIKE '"+strChar4+"%'";
    }
    else
    {
     strChar4=strSearch.Substring(0,4).Replace("'","\n").Replace(@"\",@"\\");
-    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Char+"='"+strChar4+"'";
+    str+="\n  WHERE "+GetTableAlias(0)+"."+strIdxChar4Label_Code+"='"+strChar4+"'";
     for(n=4;n+3<strSearch.Length;n+=4)
     {
      strChar4=strSearch.Substring(n,4).Replace("'","\n").Replace(@"\",@"\\");
      str
-     +="\n  AND "+strIdxChar4Label_Flags+" IN("
-      +"\n    SELECT DISTINCT "+strIdxChar4Label_Flags+" FROM "+strIdxChar4Label_Int+" AS "+GetTableAlias(n)
-      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxChar4Label_Char+"='"+strChar4+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar4Label_Flags+"="+GetTableAlias(n)+"."+strIdxChar4Label_Flags
+     +="\n  AND "+strIdxChar4Label_Id+" IN("
+      +"\n    SELECT DISTINCT "+strIdxChar4Label_Id+" FROM "+strIdxChar4Label+" AS "+GetTableAlias(n)
+      +"\n    WHERE "+GetTableAlias(n)+"."+strIdxChar4Label_Code+"='"+strChar4+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar4Label_Id+"="+GetTableAlias(n)+"."+strIdxChar4Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxChar4Label_Position+"+"+n+")="+GetTableAlias(n)+"."+strIdxChar4Label_Position+")";
     }
     if(strSearch.Length%4!=0)
@@ -475,10 +469,10 @@ namespace GramLoc
      int p=strSearch.Length-4;
      strChar4=strSearch.Substring(p,4).Replace("'","\n").Replace(@"\",@"\\");
      str
-     +="\n  AND "+strIdxChar4Label_Flags+" IN("
-      +"\n    SELECT DISTINCT "+strIdxChar4Label_Flags+" FROM "+strIdxChar4Label_Int+" AS "+GetTableAlias(p)
-      +"\n    WHERE "+GetTableAlias(p)+"."+strIdxChar4Label_Char+"='"+strChar4+"'"
-      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar4Label_Flags+"="+GetTableAlias(p)+"."+strIdxChar4Label_Flags
+     +="\n  AND "+strIdxChar4Label_Id+" IN("
+      +"\n    SELECT DISTINCT "+strIdxChar4Label_Id+" FROM "+strIdxChar4Label+" AS "+GetTableAlias(p)
+      +"\n    WHERE "+GetTableAlias(p)+"."+strIdxChar4Label_Code+"='"+strChar4+"'"
+      +"\n    AND "+GetTableAlias(0)+"."+strIdxChar4Label_Id+"="+GetTableAlias(p)+"."+strIdxChar4Label_Id
       +"\n    AND ("+GetTableAlias(0)+"."+strIdxChar4Label_Position+"+"+p+")="+GetTableAlias(p)+"."+strIdxChar4Label_Position+")";
     }
    }   
