@@ -245,8 +245,8 @@ namespace GramLoc
                             }
                         }
                         // This is set after record i is committed. With 3 ids the counter goes 3,
-                        // 2, 1, and line 210 then sets 0, so the counter reaches zero only after
-                        // the loop.
+                        // 2, 1, and the assignment after the loop then sets 0, so the counter
+                        // reaches zero only after the loop.
                         mRemainCount = idlist.Count - i;
                     }
 
